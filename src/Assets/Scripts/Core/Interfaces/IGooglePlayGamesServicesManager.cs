@@ -1,0 +1,13 @@
+#region
+
+#endregion
+
+namespace Assets.Scripts.Core.Interfaces
+{
+    /// <summary>
+    /// Marks the games-service manager that signs in and reports achievements and scores.
+    /// </summary>
+    internal interface IGooglePlayGamesServicesManager
+    {
+    }
+}
