@@ -280,6 +280,8 @@ public class GameManager : MonoBehaviour
             it.gameObject.SetActive(false);
         }
 
+        // Zooming back in re-arms the zoom-out of the next game.
+        StartCoroutine(CameraZoomIn());
     }
 
     public void Play()

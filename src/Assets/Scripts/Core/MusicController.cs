@@ -108,7 +108,15 @@ namespace Assets.Scripts.Core
         /// 
         public void Play(string nameAudioClip)
         {
-          
+            // The first entry whose name matches plays; an unknown name plays nothing.
+            foreach (MusicClips mc in musicClips)
+            {
+                if (mc.Name.Equals(nameAudioClip))
+                {
+                    Play(mc.AudioClip);
+                    return;
+                }
+            }
         }
 
         /// <summary>
