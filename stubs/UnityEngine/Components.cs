@@ -135,8 +135,10 @@ namespace UnityEngine
         {
             if (_playing == null) return;
             _time += deltaTime;
-            _playing.Apply(transform, Math.Min(_time, _playing.length));
-            if (_time >= _playing.length) _playing = null;
+            // Frame times summed in floats fall a hair short of a key's time; that hair counts as reached.
+            bool ended = _time >= _playing.length - 1e-4f;
+            _playing.Apply(transform, ended ? _playing.length : _time);
+            if (ended) _playing = null;
         }
     }
 
