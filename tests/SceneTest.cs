@@ -71,6 +71,7 @@ public abstract class SceneTest : IDisposable
     /// <summary>Serves every request on 127.0.0.1 with the status and page given, reached as the web proxy.</summary>
     protected void Online(int status = 200, string page = Page)
     {
+        _server?.Stop();
         var server = _server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
         WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
