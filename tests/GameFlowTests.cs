@@ -9,6 +9,17 @@ public class GameFlowTests : SceneTest
 {
     const string Leaderboard = "LEADERBOARD_ID";
 
+    static GatePuckDetector ScoreAGoal()
+    {
+        Launch();
+        Game.Play();
+        var gate = One<GatePuckDetector>();
+        Run(0.5f);
+        Shoot();
+        Run(0.5f);
+        return gate;
+    }
+
     [Fact]
     public void LaunchCountsTheStartRestoresVolumesAndShowsTheMenu()
     {
@@ -83,12 +94,7 @@ public class GameFlowTests : SceneTest
     [Fact]
     public void APuckShotIntoAGoalScoresAndTheGoalLetsThingsPass()
     {
-        Launch();
-        Game.Play();
-        var gate = One<GatePuckDetector>();
-        Run(0.5f);
-        Shoot();
-        Run(0.5f);
+        var gate = ScoreAGoal();
         Assert.Equal(1, Game.GetScore());
         Assert.All(new[] { "Score", "ScoreLoseOnce", "ScoreLoseFinish", "ScoreBestResult" }, n => Assert.Equal("1", Find(n).GetComponent<UnityEngine.UI.Text>().text));
         Assert.True(gate.EllipsoidParticleEmittersGoal[0].emit);
@@ -154,12 +160,7 @@ public class GameFlowTests : SceneTest
     [Fact]
     public void AGoalMetByTheHeldPuckLosesAndAScoredGoalIgnoresFurtherContacts()
     {
-        Launch();
-        Game.Play();
-        var gate = One<GatePuckDetector>();
-        Run(0.5f);
-        Shoot();
-        Run(0.5f);
+        var gate = ScoreAGoal();
         Assert.Equal(1, Game.GetScore());
         var player = Find("Player");
         gate.transform.position = player.transform.position;

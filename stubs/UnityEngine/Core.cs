@@ -17,7 +17,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { Escape, Space }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
