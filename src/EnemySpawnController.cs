@@ -69,9 +69,10 @@ public class EnemySpawnController : MonoBehaviour
     private void UpDiff()
     {
         // With defaults, after 10 s: count 1.3 and interval 1.9 s; after 50 s: count 2.5, interval
-        // 1.5 s.
+        // 1.5 s. The interval stops at its last value above zero.
         CountForSpawnEnemy += DeltaForCountSpawnEnemy;
-        TimeForSpawnEnemy += DeltaForTimeSpawnEnemy;
+        if (TimeForSpawnEnemy + DeltaForTimeSpawnEnemy > 0)
+            TimeForSpawnEnemy += DeltaForTimeSpawnEnemy;
     }
 
     private void SpawnedTimer()

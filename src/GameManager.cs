@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
 
     private void Update()
     {
-        if (state.Equals(State.Game) && Input.GetKeyDown(KeyCode.Space))
+        if (state.Equals(State.Menu) && Input.GetKeyDown(KeyCode.Space))
         {
             TapToTapImage();
         }

@@ -29,14 +29,15 @@ public class GatePuckDetector : MonoBehaviour
 
         if (GameManager.Initiates.state.Equals(GameManager.State.Menu))
         {
-            // In the menu any hit makes the goal fade and turn into a trigger, then restores it
-            // after 5 seconds.
+            // In the menu any hit only makes the goal fade and turn into a trigger, then restores
+            // it after 5 seconds.
             _allRdyGoal = true;
 
             GetComponent<AudioSource>().Play();
             GetComponent<BoxCollider2D>().isTrigger = true;
             GetComponent<SpriteRenderer>().color *= new Color(1, 1, 1, 0);
             Invoke("GetThisBack",5);
+            return;
         }
         if (collision.gameObject.tag.Equals("HockeyPuck"))
         {
@@ -98,6 +99,7 @@ public class GatePuckDetector : MonoBehaviour
             GetComponent<BoxCollider2D>().isTrigger = true;
             GetComponent<SpriteRenderer>().color *= new Color(1, 1, 1, 0);
             Invoke("GetThisBack",5);
+            return;
         }
 
 

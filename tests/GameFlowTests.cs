@@ -118,6 +118,13 @@ public class GameFlowTests : SceneTest
         Assert.Equal(1f, gate.GetComponent<SpriteRenderer>().color.a);
         Assert.False(gate.GetComponent<BoxCollider2D>().isTrigger);
         Assert.Equal(GameManager.State.Menu, Game.state);
+        GateSpawnController.Initiates.SpawnGate();
+        Run(0.1f);
+        var second = World.Objects.Last(g => g.tag == "Gate");
+        second.transform.position = Find("Player").transform.position;
+        Run(0.1f);
+        Assert.Equal(GameManager.State.Menu, Game.state);
+        Assert.Equal(0f, second.GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]

@@ -1,5 +1,8 @@
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.InternalControllers;
 using Xunit;
@@ -118,6 +121,8 @@ public class ServiceTests : SceneTest
         Assert.Contains("[games] all leaderboards shown", Output);
         games.SignOut();
         Assert.False(Games.IsSignedIn);
+        games.UnlockAchivment("Z");
+        Assert.Equal(100, Games.Achievements["Z"]);
     }
 
     [Fact]
@@ -132,6 +137,9 @@ public class ServiceTests : SceneTest
         Assert.False(Games.IsSignedIn);
         Assert.Empty(Games.Achievements);
         Assert.Empty(Games.BestScores);
+        Online();
+        games.SignOut();
+        Assert.DoesNotContain("[games] signed in", Output);
     }
 
     [Fact]
@@ -145,5 +153,12 @@ public class ServiceTests : SceneTest
         Assert.False(check.InternetConnetionAvaliable());
         Online();
         Assert.True(check.InternetConnetionAvaliable());
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
+        var clock = Stopwatch.StartNew();
+        Assert.False(check.InternetConnetionAvaliable());
+        Assert.InRange(clock.Elapsed.TotalSeconds, 0, 10);
+        silent.Stop();
     }
 }

@@ -93,7 +93,7 @@ namespace Assets.Scripts.Core
         public void UnlockAchivmentGameStarting()
         {
         }
-        public void LogIn()
+        public void LogIn(System.Action whenLogged = null)
         {
             
             // The connectivity probe is a blocking web request made on the calling thread; without
@@ -104,7 +104,8 @@ namespace Assets.Scripts.Core
                 return;
             }
             // The callback runs later, so AllReadyLogOn stays false until sign-in completes;
-            // reports made before then are dropped by the guarded methods.
+            // reports made before then are dropped by the guarded methods, and the others wait for it
+            // through whenLogged.
             Social.localUser.Authenticate(success =>
                                               {
                                                   if (success)
@@ -114,6 +115,7 @@ namespace Assets.Scripts.Core
                                                       // successful sign-in; with no score saved it is -1.
                                                       ReportAllLeaderboard();
                                                       UnlockAchivmentGameStarting();
+                                                      if (whenLogged != null) whenLogged();
 
                                                       Debug.Log("You've successfully logged!");
                                                   }
@@ -158,14 +160,15 @@ namespace Assets.Scripts.Core
         }
 
         /// <summary>
-        /// Unlike the overload above, this one calls LogIn and then reports immediately, before the
-        /// asynchronous sign-in can finish; gameType is not used.
+        /// Unlike the overload above, this one signs in first and reports once sign-in succeeds;
+        /// gameType is not used.
         /// </summary>
         public void ReportLeaderboardScore(int score, CONSTANTS.GameType gameType)
         {
             if (!AllReadyLogOn)
             {
-                LogIn();
+                LogIn(() => ReportLeaderboardScore(score, gameType));
+                return;
             }
             Social.ReportScore(score, leaderboard, success =>
                                         {
@@ -173,14 +176,14 @@ namespace Assets.Scripts.Core
                                         });
         }
         /// <summary>
-        /// LogIn is asynchronous, so a call made while signed out shows the UI without waiting for
-        /// sign-in.
+        /// LogIn is asynchronous, so a call made while signed out shows the UI once sign-in succeeds.
         /// </summary>
         public void ShowLeaderBoardUI()
         {
             if (!AllReadyLogOn)
             {
-                LogIn();
+                LogIn(ShowLeaderBoardUI);
+                return;
             }
            PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboard);
         }
@@ -188,7 +191,8 @@ namespace Assets.Scripts.Core
         {
             if (!AllReadyLogOn)
             {
-                LogIn();
+                LogIn(ShowAchivmentsUI);
+                return;
             }
             Social.ShowAchievementsUI();
         }
@@ -196,7 +200,8 @@ namespace Assets.Scripts.Core
         {
             if (!AllReadyLogOn)
             {
-                LogIn();
+                LogIn(ShowSpecificLeaderBoardUI);
+                return;
             }
             ((PlayGamesPlatform) Social.Active).ShowLeaderboardUI();
         }
@@ -204,18 +209,20 @@ namespace Assets.Scripts.Core
         {
             if (!AllReadyLogOn)
             {
-                LogIn();
+                return;
             }
+            AllReadyLogOn = false;
             ((PlayGamesPlatform) Social.Active).SignOut();
         }
         /// <summary>
-        /// Reports 100 percent right away, even if the LogIn started just above has not completed.
+        /// Reports 100 percent, once the LogIn started just above has succeeded when signed out.
         /// </summary>
         public void UnlockAchivment(string achivment)
         {
             if (!AllReadyLogOn)
             {
-                LogIn();
+                LogIn(() => UnlockAchivment(achivment));
+                return;
             }
             Social.ReportProgress(achivment, 100, success =>
                                                        {
@@ -229,7 +236,8 @@ namespace Assets.Scripts.Core
         {
             if (!AllReadyLogOn)
             {
-                LogIn();
+                LogIn(() => IncrementalAchivment(achivment, count));
+                return;
             }
             ((PlayGamesPlatform) Social.Active).IncrementAchievement(achivment, count, success =>
                                                                                        {

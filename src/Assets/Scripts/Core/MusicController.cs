@@ -39,7 +39,7 @@ namespace Assets.Scripts.Core
             else if (!Initiates.Equals(this))
             {
                 // Returns early so a duplicate never replaces the clip or restarts playback.
-                Destroy(this);
+                Destroy(gameObject);
                 return;
             }
             // Passing a component keeps its whole GameObject across scene loads.

@@ -47,7 +47,7 @@ namespace Assets.Scripts.Core
             else if (!initiates.Equals(this))
             {
                 // A duplicate returns before init, so its volume is never applied or saved.
-                Destroy(this);
+                Destroy(gameObject);
                 return;
             }
 

@@ -55,6 +55,8 @@ namespace Assets.Scripts.Core.InternalControllers
         {
             string html = string.Empty;
             var req = (HttpWebRequest)WebRequest.Create(resource);
+            // The caller waits, so a slow or silent network gives up after five seconds.
+            req.Timeout = req.ReadWriteTimeout = 5000;
             try
             {
                 using (var resp = (HttpWebResponse)req.GetResponse())
@@ -88,8 +90,8 @@ namespace Assets.Scripts.Core.InternalControllers
 
         public bool InternetConnetionAvaliable()
         {
-            // Blocks the caller until the request ends; any failure or non-matching body returns
-            // false.
+            // Blocks the caller until the request ends or times out; any failure or non-matching
+            // body returns false.
             var htmlCode = GetHtmlFromUri("http://google.com");
             if (htmlCode == string.Empty)
             {
