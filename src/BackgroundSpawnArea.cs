@@ -62,7 +62,7 @@ public class BackgroundSpawnArea : MonoBehaviour {
 
 	private void Spawn()
 	{
-		GameObject ar = (GameObject)Instantiate (PrefabForSpawn);
+		GameObject ar = Instantiate (PrefabForSpawn);
 		ar.transform.parent = transform;
 		ar.transform.localPosition = new Vector3(0f,0f,0f);
 		ar.transform.localScale = Vector3.one;

@@ -31,14 +31,14 @@ public class CustomRaycast : MonoBehaviour, ICanvasRaycastFilter {
 		// Convert the localPoint to texture coordinate, considering the type of image and how it's drawn
 		RectTransform r = (RectTransform)transform;
 		Vector2 vRes;
-		RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)transform, sp, eventCamera, out vRes);
+		RectTransformUtility.ScreenPointToLocalPointInRectangle(r, sp, eventCamera, out vRes);
 
 		// Moves the origin from the pivot to the bottom-left; pivot 0.5, width 100 and vRes.x -50
 		// give 0.
 		Vector2 localPoint = new Vector2(vRes.x + r.pivot.x * r.rect.width, vRes.y + r.pivot.y * r.rect.height);
 
 		Rect rect = _sprite.textureRect;
-		Rect drawingRect = ((RectTransform)transform).rect;
+		Rect drawingRect = r.rect;
 		int x = 0, y = 0;
 		switch (_image.type)
 		{

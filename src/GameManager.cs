@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour
 
         foreach (var it in gates)
         {
-            it.gameObject.SetActive(false);
+            it.SetActive(false);
         }
     }
 
@@ -158,7 +158,7 @@ public class GameManager : MonoBehaviour
 
         foreach (var it in gates)
         {
-            it.gameObject.SetActive(false);
+            it.SetActive(false);
         }
 
         _mainCamera.GetComponent<Camera>().orthographicSize = 13;
@@ -215,8 +215,6 @@ public class GameManager : MonoBehaviour
                 Destroy(it.gameObject);
             }
 
-            var currentHockeyPuck = _player.GetComponent<PlayerController>().HockeyPuckCurrent;
-
             _player.GetComponent<PlayerController>().HockeyPuckCurrent = null;
 
 
@@ -250,7 +248,7 @@ public class GameManager : MonoBehaviour
         var gates = GameObject.FindGameObjectsWithTag("Gate");
         foreach (var it in gates)
         {
-            it.gameObject.SetActive(true);
+            it.SetActive(true);
         }
 
         _player.transform.localPosition = new Vector3(_playerStartPosition.x, _playerStartPosition.y, _player.transform.localPosition.z);
@@ -277,7 +275,7 @@ public class GameManager : MonoBehaviour
 
         foreach (var it in gates)
         {
-            it.gameObject.SetActive(false);
+            it.SetActive(false);
         }
 
         // Zooming back in re-arms the zoom-out of the next game.
@@ -289,7 +287,7 @@ public class GameManager : MonoBehaviour
         var gates = GameObject.FindGameObjectsWithTag("Gate");
 
         foreach (var it in gates)
-            it.gameObject.SetActive(true);
+            it.SetActive(true);
 
         var planes = GameObject.FindGameObjectsWithTag("Plane");
 

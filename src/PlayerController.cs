@@ -128,7 +128,6 @@ public class PlayerController : MonoBehaviour
             // the gameplay plane.
             transform.position = new Vector3(transform.position.x, transform.position.y, 0);
             var currentMousePos = Input.mousePosition;
-            float dt = Time.deltaTime;
             var deltaMousePosition = Input.mousePosition - _lastMousePosition;
             // Mouse input is mapped onto touch phases: a press starts a drag, movement above one
             // pixel squared counts as moving.
@@ -150,9 +149,6 @@ public class PlayerController : MonoBehaviour
             if (_draging)
             {
                 FollowToTouchPosition(touchPos);
-
-                var delta = deltaMousePosition;
-                var veloc = deltaMousePosition * Time.deltaTime / dt;
             }
             _lastMousePosition = Input.mousePosition;
         }
@@ -197,9 +193,6 @@ public class PlayerController : MonoBehaviour
             if (_draging)
             {
                 FollowToTouchPosition(touchPos);
-
-                var delta = Input.GetTouch(0).deltaPosition;
-                var veloc = Input.GetTouch(0).deltaPosition * Time.deltaTime / Input.GetTouch(0).deltaTime;
             }
         }
         else

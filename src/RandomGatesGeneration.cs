@@ -34,8 +34,7 @@ public class RandomGatesGeneration : MonoBehaviour
     private void Start()
     {
         // Picks a set once per goal; an empty list throws in Compleate.
-        int id = UnityEngine.Random.Range(0, CustomListOfSprites.Count);
-        _currentID = id;
+        _currentID = UnityEngine.Random.Range(0, CustomListOfSprites.Count);
 
         Compleate();
         }

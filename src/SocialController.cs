@@ -55,9 +55,8 @@ public class SocialController : MonoBehaviour {
 		} 
 		else 
 		{
-			int id = SA_Singleton<UM_AdManager>.instance.CreateAdBanner (TextAnchor.LowerCenter);
-			_bannerID = id;
-			SA_Singleton<UM_AdManager>.instance.ShowBanner (id);
+			_bannerID = SA_Singleton<UM_AdManager>.instance.CreateAdBanner (TextAnchor.LowerCenter);
+			SA_Singleton<UM_AdManager>.instance.ShowBanner (_bannerID);
 		}
 	}
 
@@ -72,19 +71,19 @@ public class SocialController : MonoBehaviour {
 		// 1, 3, 5, 14 and 28.
 		if(Application.systemLanguage.Equals(SystemLanguage.Russian))
 		{
-			int nid = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 Хоккей - наша игра! 🏆", 1);
-			int nid2 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 Займись спортом! Сыграй в Реальный хоккей, например! 🏆", 3);
-			int nid3 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 В хоккей играют настоящие мужчины: трус не играет в хоккей! 🏆", 5);
-			int nid4 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 И все в порядке если только на площадке, великолепная пятерка и вратарь! 🏆", 14);	
-			int nid5 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 Сыграй в Реальный хоккей! 🏆", 28);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 Хоккей - наша игра! 🏆", 1);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 Займись спортом! Сыграй в Реальный хоккей, например! 🏆", 3);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 В хоккей играют настоящие мужчины: трус не играет в хоккей! 🏆", 5);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 И все в порядке если только на площадке, великолепная пятерка и вратарь! 🏆", 14);	
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("Реальный Хоккей!", "🏆 Сыграй в Реальный хоккей! 🏆", 28);
 		}
 		else
 		{
-			int nid = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 4 out of 5 dentists recommend hockey 🏆", 1);
-			int nid2 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 Don't go through life without goals 🏆", 3);
-			int nid3 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 Hockey : Making dentist rich since 1875 🏆", 5);
-			int nid4 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 If you can't play nice, play hockey! 🏆", 14);
-			int nid5 = SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 Play to Hockey! 🏆", 28);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 4 out of 5 dentists recommend hockey 🏆", 1);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 Don't go through life without goals 🏆", 3);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 Hockey : Making dentist rich since 1875 🏆", 5);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 If you can't play nice, play hockey! 🏆", 14);
+			SA_Singleton<UM_NotificationController>.instance.ScheduleLocalNotification ("in Ice Hockey Heroes!", "🏆 Play to Hockey! 🏆", 28);
 		}
 	}
 

@@ -24,8 +24,6 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position;
-        public Vector2 deltaPosition;
-        public float deltaTime;
         public TouchPhase phase;
     }
 

@@ -60,11 +60,10 @@ namespace Assets.Scripts.Core
         {
             Debug.Log(Screen.width);
 
-            GameObject panel = Etalon.gameObject;
             // The Etalon panel's anchored position becomes the slide distance, replacing the
             // defaults 2560 and 1600.
-            MoveController.GetMoveController().W = (int) panel.GetComponent<RectTransform>().anchoredPosition.x;
-            MoveController.GetMoveController().H = (int) panel.GetComponent<RectTransform>().anchoredPosition.y;
+            MoveController.GetMoveController().W = (int) Etalon.GetComponent<RectTransform>().anchoredPosition.x;
+            MoveController.GetMoveController().H = (int) Etalon.GetComponent<RectTransform>().anchoredPosition.y;
         }
 
         private void Update()
