@@ -64,7 +64,7 @@ public class BackgroundSpawnArea : MonoBehaviour {
 	{
 		GameObject ar = Instantiate (PrefabForSpawn);
 		ar.transform.parent = transform;
-		ar.transform.localPosition = new Vector3(0f,0f,0f);
+		ar.transform.localPosition = Vector3.zero;
 		ar.transform.localScale = Vector3.one;
 		ar.GetComponent<SpriteRenderer> ().sprite = SpritesForBack [_currentColorId];
 	}

@@ -54,7 +54,7 @@ public class EnemyMovingScript : MonoBehaviour {
 		float fin = (float)System.Math.Atan2 (angY, angX);
 		// Converts radians to degrees; minus 90 turns the sprite's up axis toward the player,
 		// replacing the LookAt rotation.
-		float fin3 = fin * 57.295776f;
+		float fin3 = fin * Mathf.Rad2Deg;
 		transform.eulerAngles = new Vector3 (0f, 0f, fin3 - 90f);
 		
 		GetComponent<Rigidbody2D>().velocity = Vector2.down * FollowingSpeed/2;
@@ -74,7 +74,7 @@ public class EnemyMovingScript : MonoBehaviour {
 		float angX = _player.transform.position.x - transform.position.x;
 		float angY = _player.transform.position.y - transform.position.y;
 		float fin = (float)System.Math.Atan2 (angY, angX);
-		float fin3 = fin * 57.295776f;
+		float fin3 = fin * Mathf.Rad2Deg;
 		transform.eulerAngles = new Vector3 (0f, 0f, fin3 - 90f);
 		// Once the player is above, the enemy stops chasing for good and falls at half speed.
 		if (angY > 0f) 

@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour
             return;
 
 
-        SpriteRendererForDeath.color = new Color(1, 1, 1, 1);
+        SpriteRendererForDeath.color = Color.white;
         // The best score is read before saving, so the record badge compares against the previous
         // best.
         TextViewBestResult.text = "" + PrefabController.GetScoreForGameType(CONSTANTS.GameType.Hockey);

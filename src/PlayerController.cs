@@ -84,7 +84,7 @@ public class PlayerController : MonoBehaviour
         var part = Instantiate(HockeyPuckPrefab);
         part.transform.parent = transform;
         part.transform.localPosition = _localPositionForHockeyPuck;
-        part.transform.localScale = new Vector3(1, 1, 1);
+        part.transform.localScale = Vector3.one;
         HockeyPuckCurrent = part;
 
         _currentCoolDownForHockeyPuck = 0;
@@ -108,7 +108,7 @@ public class PlayerController : MonoBehaviour
         // player.
         HockeyPuckCurrent.transform.parent = null;
         _animator.SetBool(HockeyPuckState, false);
-        HockeyPuckCurrent.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+        HockeyPuckCurrent.GetComponent<SpriteRenderer>().color = Color.white;
         HockeyPuckCurrent.GetComponent<Rigidbody2D>().velocity += VelocityForHockeyPuck;
         HockeyPuckCurrent = null;
     }
@@ -159,7 +159,7 @@ public class PlayerController : MonoBehaviour
                 // Releasing after a drag is what fires the shot.
                 HockeyPuckMove();
             }
-            transform.eulerAngles = new Vector3(0, 0, 0);
+            transform.eulerAngles = Vector3.zero;
             _draging = false;
         }
     }
@@ -186,7 +186,7 @@ public class PlayerController : MonoBehaviour
             {
                 HockeyPuckMove();
 
-                transform.eulerAngles = new Vector3(0, 0, 0);
+                transform.eulerAngles = Vector3.zero;
                 _draging = false;
             }
 
@@ -238,7 +238,7 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            transform.eulerAngles = new Vector3(0, 0, 0);
+            transform.eulerAngles = Vector3.zero;
         }
     }
 

@@ -69,7 +69,7 @@ namespace Assets.Scripts.Core.InternalControllers
         {
             // An enum value not listed leaves the offset at zero, so the panel only replays in
             // place.
-            var vector = new Vector2(0, 0);
+            var vector = Vector2.zero;
             switch (side)
             {
                 case CONSTANTS.SIDE.LEFT:
