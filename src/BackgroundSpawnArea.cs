@@ -62,11 +62,11 @@ public class BackgroundSpawnArea : MonoBehaviour {
 
 	private void Spawn()
 	{
-		GameObject ar = Instantiate (PrefabForSpawn);
-		ar.transform.parent = transform;
-		ar.transform.localPosition = Vector3.zero;
-		ar.transform.localScale = Vector3.one;
-		ar.GetComponent<SpriteRenderer> ().sprite = SpritesForBack [_currentColorId];
+		GameObject block = Instantiate (PrefabForSpawn);
+		block.transform.parent = transform;
+		block.transform.localPosition = Vector3.zero;
+		block.transform.localScale = Vector3.one;
+		block.GetComponent<SpriteRenderer> ().sprite = SpritesForBack [_currentColorId];
 	}
 
 	private void ChangeToRandomColorBack()

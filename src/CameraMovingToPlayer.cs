@@ -25,17 +25,17 @@ public class CameraMovingToPlayer : MonoBehaviour {
 	private void Following()
 	{
 		float step = FollowingSpeed * Time.deltaTime;
-		Vector3 newT = new Vector3 (_player.transform.position.x, transform.position.y, transform.position.z);
+		Vector3 target = new Vector3 (_player.transform.position.x, transform.position.y, transform.position.z);
 		// Follows only x, clamped to LeftLocalX + size/2 up to RightLocalX - size/2; size 4 with
 		// -5 and 5 gives -3 to 3. If the range inverts, the left clamp wins.
-		if (newT.x > RightLocalX - _camera.orthographicSize / 2f) 
+		if (target.x > RightLocalX - _camera.orthographicSize / 2f) 
 		{
-			newT.x = RightLocalX - _camera.orthographicSize / 2f;
+			target.x = RightLocalX - _camera.orthographicSize / 2f;
 		}
-		if (newT.x < LeftLocalX + _camera.orthographicSize / 2f) 
+		if (target.x < LeftLocalX + _camera.orthographicSize / 2f) 
 		{
-			newT.x = LeftLocalX + _camera.orthographicSize / 2f;
+			target.x = LeftLocalX + _camera.orthographicSize / 2f;
 		}
-		transform.position = Vector3.MoveTowards (transform.position, newT, step);
+		transform.position = Vector3.MoveTowards (transform.position, target, step);
 	}
 }

@@ -49,13 +49,13 @@ public class EnemyMovingScript : MonoBehaviour {
 	public void MoveToDown()
 	{
 		transform.LookAt (_player.transform.position);
-		float angX = _player.transform.position.x - transform.position.x;
-		float angY = _player.transform.position.y - transform.position.y;
-		float fin = (float)System.Math.Atan2 (angY, angX);
+		float deltaX = _player.transform.position.x - transform.position.x;
+		float deltaY = _player.transform.position.y - transform.position.y;
+		float angle = (float)System.Math.Atan2 (deltaY, deltaX);
 		// Converts radians to degrees; minus 90 turns the sprite's up axis toward the player,
 		// replacing the LookAt rotation.
-		float fin3 = fin * Mathf.Rad2Deg;
-		transform.eulerAngles = new Vector3 (0f, 0f, fin3 - 90f);
+		float angleInDegrees = angle * Mathf.Rad2Deg;
+		transform.eulerAngles = new Vector3 (0f, 0f, angleInDegrees - 90f);
 		
 		GetComponent<Rigidbody2D>().velocity = Vector2.down * FollowingSpeed/2;
 	}
@@ -71,13 +71,13 @@ public class EnemyMovingScript : MonoBehaviour {
 		transform.position = Vector3.MoveTowards (transform.position, _player.transform.position, step);
 		transform.LookAt (_player.transform.position);
 
-		float angX = _player.transform.position.x - transform.position.x;
-		float angY = _player.transform.position.y - transform.position.y;
-		float fin = (float)System.Math.Atan2 (angY, angX);
-		float fin3 = fin * Mathf.Rad2Deg;
-		transform.eulerAngles = new Vector3 (0f, 0f, fin3 - 90f);
+		float deltaX = _player.transform.position.x - transform.position.x;
+		float deltaY = _player.transform.position.y - transform.position.y;
+		float angle = (float)System.Math.Atan2 (deltaY, deltaX);
+		float angleInDegrees = angle * Mathf.Rad2Deg;
+		transform.eulerAngles = new Vector3 (0f, 0f, angleInDegrees - 90f);
 		// Once the player is above, the enemy stops chasing for good and falls at half speed.
-		if (angY > 0f) 
+		if (deltaY > 0f) 
 		{
 			LostPlayer = true;		
 		}

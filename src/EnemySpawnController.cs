@@ -89,15 +89,15 @@ public class EnemySpawnController : MonoBehaviour
 
     private void SpawnEnemy()
     {
-        var part = Instantiate(EnemyPrefabs[Random.Range(0, EnemyPrefabs.Count)]);
-        part.transform.position = transform.position;
+        var enemy = Instantiate(EnemyPrefabs[Random.Range(0, EnemyPrefabs.Count)]);
+        enemy.transform.position = transform.position;
         float WidthPlayground = 12;
         float HeighPlayground = 9;
 
         // Offsets up to 12 units horizontally and 9 vertically around the spawner's own position.
-        part.transform.position += new Vector3(Random.Range(-WidthPlayground, WidthPlayground), Random.Range(-HeighPlayground, HeighPlayground), 0);
-        part.transform.position = new Vector3(part.transform.position.x, part.transform.position.y, _player.transform.position.z);
-        part.transform.parent = transform.parent.transform.parent;
+        enemy.transform.position += new Vector3(Random.Range(-WidthPlayground, WidthPlayground), Random.Range(-HeighPlayground, HeighPlayground), 0);
+        enemy.transform.position = new Vector3(enemy.transform.position.x, enemy.transform.position.y, _player.transform.position.z);
+        enemy.transform.parent = transform.parent.parent;
     }
 
     private void Spawn()

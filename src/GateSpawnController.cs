@@ -54,12 +54,12 @@ public class GateSpawnController : MonoBehaviour
     {
         // Counts every goal spawned over the object's life; nothing here resets it.
         CountOfSpawningGate++;
-        var part = Instantiate(GatePrefab);
+        var gate = Instantiate(GatePrefab);
         _currentTimeForSpawnGate = 0;
-        part.transform.position = transform.position;
+        gate.transform.position = transform.position;
         // Aligns the new goal to the player's depth as the goal itself does each frame.
-        part.transform.position = new Vector3(part.transform.position.x, part.transform.position.y, _player.transform.position.z);
-        part.transform.parent = ParentForGates.transform;
+        gate.transform.position = new Vector3(gate.transform.position.x, gate.transform.position.y, _player.transform.position.z);
+        gate.transform.parent = ParentForGates.transform;
     }
 
     private void Spawn()

@@ -81,11 +81,11 @@ public class PlayerController : MonoBehaviour
 
     private void SpawnHockeyPuck()
     {
-        var part = Instantiate(HockeyPuckPrefab);
-        part.transform.parent = transform;
-        part.transform.localPosition = _localPositionForHockeyPuck;
-        part.transform.localScale = Vector3.one;
-        HockeyPuckCurrent = part;
+        var puck = Instantiate(HockeyPuckPrefab);
+        puck.transform.parent = transform;
+        puck.transform.localPosition = _localPositionForHockeyPuck;
+        puck.transform.localScale = Vector3.one;
+        HockeyPuckCurrent = puck;
 
         _currentCoolDownForHockeyPuck = 0;
         // New pucks are invisible while held; the shot makes them opaque.
@@ -135,8 +135,8 @@ public class PlayerController : MonoBehaviour
                 deltaMousePosition.sqrMagnitude > 1f ? TouchPhase.Moved : TouchPhase.Stationary;
             transform.position = new Vector3(transform.position.x, transform.position.y, 0);
 
-            var _mousePos = Camera.main.ScreenToWorldPoint(currentMousePos);
-            var touchPos = new Vector2(_mousePos.x, _mousePos.y);
+            var worldPos = Camera.main.ScreenToWorldPoint(currentMousePos);
+            var touchPos = new Vector2(worldPos.x, worldPos.y);
 
             if (phase == TouchPhase.Began && !_draging)
             {
@@ -169,8 +169,8 @@ public class PlayerController : MonoBehaviour
         {
 
             transform.position = new Vector3(transform.position.x, transform.position.y, 0);
-            var _mousePos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-            var touchPos = new Vector2(_mousePos.x, _mousePos.y);
+            var worldPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+            var touchPos = new Vector2(worldPos.x, worldPos.y);
 
 
 
@@ -216,8 +216,8 @@ public class PlayerController : MonoBehaviour
 
         // The player aims one unit above the pointer so the finger does not hide the skater.
         point += DeltaForVision;
-        float fs = FollowingSpeed * Time.deltaTime;
-        transform.position = Vector3.MoveTowards(transform.position, point, fs);
+        float step = FollowingSpeed * Time.deltaTime;
+        transform.position = Vector3.MoveTowards(transform.position, point, step);
         // The heading uses a point four units above the pointer in total, and X is doubled,
         // biasing the turn toward horizontal motion.
         point += DeltaForVision * 3f;

@@ -42,7 +42,7 @@ namespace Assets.Scripts.Core.InternalControllers
         ///     Return InternetController singleton
         /// </summary>
         /// <returns></returns>
-        public static InternetController GetDisplayController()
+        public static InternetController GetInternetController()
         {
             return _initiates;
         }

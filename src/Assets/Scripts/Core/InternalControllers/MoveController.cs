@@ -136,21 +136,21 @@ namespace Assets.Scripts.Core.InternalControllers
 
             var dataStart = new[] {previousPos.x, previousPos.y};
             var dataEnd = new[] {movVector2.x, movVector2.y};
-            AnimationCurve[] _animationCurve = new AnimationCurve[2];
-            for (int i = 0; i < _animationCurve.Length; i++)
+            AnimationCurve[] animationCurves = new AnimationCurve[2];
+            for (int i = 0; i < animationCurves.Length; i++)
             {
                 // Key frames: 0s at start, 0.6s overshoot by 1/25 of the offset, 1s back short by
                 // 1/50, 1.4s at the target. Example: start 0 with offset 2560 gives 2662.4, then
                 // 2508.8, then 2560.
-                _animationCurve[i] = AnimationCurve.Linear(0, dataStart[i], 0.6f, dataStart[i] + dataEnd[i] + dataEnd[i]/25);
-                _animationCurve[i].AddKey(1, dataStart[i] + dataEnd[i] - dataEnd[i]/50);
-                _animationCurve[i].AddKey(1.4f, dataStart[i] + dataEnd[i]);
+                animationCurves[i] = AnimationCurve.Linear(0, dataStart[i], 0.6f, dataStart[i] + dataEnd[i] + dataEnd[i]/25);
+                animationCurves[i].AddKey(1, dataStart[i] + dataEnd[i] - dataEnd[i]/50);
+                animationCurves[i].AddKey(1.4f, dataStart[i] + dataEnd[i]);
             }
             var animationClip = new AnimationClip();
             // The curves drive Transform.localPosition while the start value is read from
             // anchoredPosition, so the two are assumed to match.
-            animationClip.SetCurve(string.Empty, typeof (Transform), "localPosition.x", _animationCurve[0]);
-            animationClip.SetCurve(string.Empty, typeof (Transform), "localPosition.y", _animationCurve[1]);
+            animationClip.SetCurve(string.Empty, typeof (Transform), "localPosition.x", animationCurves[0]);
+            animationClip.SetCurve(string.Empty, typeof (Transform), "localPosition.y", animationCurves[1]);
             panel.GetComponent<Animation>().AddClip(animationClip, "moveSide");
 
             panel.GetComponent<Animation>().Play("moveSide");
