@@ -199,7 +199,6 @@ public class GameManager : MonoBehaviour
         StartCoroutine(LoseAnimation());
 
         GooglePlayGamesServicesManager.Initiates.ReportLeaderboardScore(_score);
-        return;
     }
 
     public void TryToContiniuePlay()
@@ -321,7 +320,6 @@ public class GameManager : MonoBehaviour
             Destroy(it.gameObject);
         }
         RandomSound();
-        return;
     }
 
     private IEnumerator CameraZoomOut()

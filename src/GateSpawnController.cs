@@ -64,10 +64,6 @@ public class GateSpawnController : MonoBehaviour
 
     private void Spawn()
     {
-
-        {
-            SpawnGate();
-        }
-
+        SpawnGate();
     }
 }
