@@ -7,8 +7,6 @@ using Xunit;
 
 public class GameFlowTests : SceneTest
 {
-    const string Leaderboard = "LEADERBOARD_ID";
-
     static GatePuckDetector ScoreAGoal()
     {
         Launch();
@@ -146,7 +144,7 @@ public class GameFlowTests : SceneTest
         Assert.Equal(0, Count("Gate"));
         Assert.Equal(13f, Camera.main.orthographicSize);
         Assert.Equal(new[] { "ACHIEVEMENT_5_GOALS_ID", "ACHIEVEMENT_FIRST_FAIL_ID", "ACHIEVEMENT_FIRST_GOAL_ID" }, Games.Achievements.Keys.OrderBy(k => k));
-        Assert.Equal(5, Games.BestScores[Leaderboard]);
+        Assert.Equal(5, Games.BestScores[GooglePlayGamesServicesManager.leaderboard]);
         Assert.True(Game.LoseOncePanel.GetComponent<PanelMovingParams>().OnFocus);
     }
 
@@ -267,6 +265,6 @@ public class GameFlowTests : SceneTest
         Game.Win();
         Assert.Equal(GameManager.State.Win, Game.state);
         Assert.Equal("Win", NoislyController.Initiates.GetComponent<AudioSource>().clip.name);
-        Assert.Equal(7, Games.BestScores[Leaderboard]);
+        Assert.Equal(7, Games.BestScores[GooglePlayGamesServicesManager.leaderboard]);
     }
 }

@@ -9,7 +9,6 @@ using Xunit;
 
 public class ServiceTests : SceneTest
 {
-    const string Leaderboard = "LEADERBOARD_ID";
     static SocialController Social => SocialController.Initiates;
 
     [Fact]
@@ -104,7 +103,7 @@ public class ServiceTests : SceneTest
         Launch();
         var games = GooglePlayGamesServicesManager.Initiates;
         Assert.True(Games.IsSignedIn);
-        Assert.Equal(-1, Games.BestScores[Leaderboard]);
+        Assert.Equal(-1, Games.BestScores[GooglePlayGamesServicesManager.leaderboard]);
         games.ReportFirstGoal();
         games.ReportLeaderboardScore(9, CONSTANTS.GameType.Hockey);
         games.UnlockAchivment("X");

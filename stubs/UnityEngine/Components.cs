@@ -142,11 +142,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing is drawn, so the pose that SetBool picks is not kept.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-        public void SetBool(string name, bool value) { _bools[name] = value; }
-        public bool GetBool(string name) => _bools.TryGetValue(name, out var v) && v;
+        public void SetBool(string name, bool value) { }
     }
 
     [Flags]

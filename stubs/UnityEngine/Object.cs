@@ -58,7 +58,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; internal set; }
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -123,7 +122,6 @@ namespace UnityEngine
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public static GameObject Find(string name) => World.ActiveObjects().FirstOrDefault(g => g.name == name);
         public static GameObject FindWithTag(string tag) => World.ActiveObjects().FirstOrDefault(g => g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => World.ActiveObjects().Where(g => g.tag == tag).ToArray();
     }
